@@ -16,7 +16,7 @@ namespace SmoothLib.Example
             pSmooth.Init(new Paramter(10, 5));
             for (int i = 1; i <= 4; i++)
             {
-                // Each 5 ms step moves further than the last.
+                // Each step takes 5 time units and moves further than the last.
                 pSmooth.Step(3 * i * 5, 4 * i * 5, 5, 5);
                 Console.WriteLine("step {0}: speed X {1:F2}, Y {2:F2}, XY {3:F2}; acceleration XY {4:F3}",
                     i, pSmooth.GetSpeedX(), pSmooth.GetSpeedY(), pSmooth.GetSpeedXY(), pSmooth.GetAccelerationXY());
