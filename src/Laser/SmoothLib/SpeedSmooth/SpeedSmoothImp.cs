@@ -95,16 +95,16 @@ namespace Laser.SmoothLib.SpeedSmooth
 
             // The step is queued before any trimming, so the newest step always stays inside the
             // speed window.
-            StepItem pPositionItem = new StepItem(nLength, nTime);
-            if (m_pStepItems.Push(pPositionItem) == false)
+            StepItem pStepItem = new StepItem(nLength, nTime);
+            if (m_pStepItems.Push(pStepItem) == false)
             {//队列已满,返回
                 return false;
             }
 
             // Records the speed as it was before this step, so the speed queue holds the history
             // that acceleration compares against.
-            SpeedItem SpeedItemInstance = new SpeedItem(m_nCurrentSpeed, nTime);
-            if (m_pSpeedItems.Push(SpeedItemInstance) == false)
+            SpeedItem pSpeedItem = new SpeedItem(m_nCurrentSpeed, nTime);
+            if (m_pSpeedItems.Push(pSpeedItem) == false)
             {//队列已满,返回
                 return false;
             }
@@ -116,20 +116,20 @@ namespace Laser.SmoothLib.SpeedSmooth
             if (m_nTotalStepTime > m_nMinTimeSpeed)
             {
                 //循环排出步长队列
-                StepItem PositionItem = m_pStepItems.GetHead();
-                if (PositionItem == null)
+                StepItem pOldestStepItem = m_pStepItems.GetHead();
+                if (pOldestStepItem == null)
                 {
                     return false;
                 }
                 // Drops the oldest steps only while the window stays at least m_nMinTimeSpeed
                 // long. With a limit of 10 and steps of 4, 4, 4 the total is 12; dropping one step
                 // would leave 8, so nothing is removed.
-                while (m_nTotalStepTime - PositionItem.m_nTime >= m_nMinTimeSpeed)
+                while (m_nTotalStepTime - pOldestStepItem.m_nTime >= m_nMinTimeSpeed)
                 {
-                    m_nTotalStepLength -= PositionItem.m_nLength;
-                    m_nTotalStepTime -= PositionItem.m_nTime;
+                    m_nTotalStepLength -= pOldestStepItem.m_nLength;
+                    m_nTotalStepTime -= pOldestStepItem.m_nTime;
                     m_pStepItems.Pop();
-                    PositionItem = m_pStepItems.GetHead();
+                    pOldestStepItem = m_pStepItems.GetHead();
                 }
             }
             // When the window time is zero or below, the speed is forced to 0 and never divided by
@@ -142,16 +142,16 @@ namespace Laser.SmoothLib.SpeedSmooth
             // needs only the oldest speed.
             if (m_nTotalSpeedTime > m_nMinTimeAcceleration)
             {
-                SpeedItem PositionItem = m_pSpeedItems.GetHead();
-                if (PositionItem == null)
+                SpeedItem pOldestSpeedItem = m_pSpeedItems.GetHead();
+                if (pOldestSpeedItem == null)
                 {
                     return false;
                 }
-                while (m_nTotalSpeedTime - PositionItem.m_nTime >= m_nMinTimeAcceleration)
+                while (m_nTotalSpeedTime - pOldestSpeedItem.m_nTime >= m_nMinTimeAcceleration)
                 {
-                    m_nTotalSpeedTime -= PositionItem.m_nTime;
+                    m_nTotalSpeedTime -= pOldestSpeedItem.m_nTime;
                     m_pSpeedItems.Pop();
-                    PositionItem = m_pSpeedItems.GetHead();
+                    pOldestSpeedItem = m_pSpeedItems.GetHead();
                 }
             }
 
@@ -202,8 +202,8 @@ namespace Laser.SmoothLib.SpeedSmooth
             }
             // The oldest speed still in the window is the baseline; with a current speed of 6, an
             // oldest speed of 2 and a window of 4 this gives 1.
-            SpeedItem PositionItem = m_pSpeedItems.GetHead();
-            if (PositionItem == null)
+            SpeedItem pOldestSpeedItem = m_pSpeedItems.GetHead();
+            if (pOldestSpeedItem == null)
             {
                 return 0.0f;
             }
@@ -212,7 +212,7 @@ namespace Laser.SmoothLib.SpeedSmooth
             if (m_nTotalSpeedTime <= 0)
                 return 0;
 
-            return (m_nCurrentSpeed - PositionItem.m_nSpeed) / m_nTotalSpeedTime;
+            return (m_nCurrentSpeed - pOldestSpeedItem.m_nSpeed) / m_nTotalSpeedTime;
         }
 
         /// <summary>
