@@ -218,8 +218,7 @@ namespace Laser.SmoothLib.SpeedSmooth
             double dSpeedY = GetSpeedY();
             // Magnitude of the two axis speeds; with X 3 and Y 4 this gives 5. Direction and sign
             // are lost.
-            double dSpeedXY = System.Math.Sqrt(dSpeedX * dSpeedX + dSpeedY * dSpeedY);
-            return dSpeedXY;
+            return System.Math.Sqrt(dSpeedX * dSpeedX + dSpeedY * dSpeedY);
         }
 
         /// <summary>
@@ -258,8 +257,7 @@ namespace Laser.SmoothLib.SpeedSmooth
             double dAccelerationY = GetAccelerationY();
             // Vector magnitude of the two smoothed axis accelerations, each measured over its own
             // window.
-            double dAccelerationXY = System.Math.Sqrt(dAccelerationX * dAccelerationX + dAccelerationY * dAccelerationY);
-            return dAccelerationXY;
+            return System.Math.Sqrt(dAccelerationX * dAccelerationX + dAccelerationY * dAccelerationY);
         }
 
         /// <summary>
@@ -383,8 +381,7 @@ namespace Laser.SmoothLib.SpeedSmooth
             double dSpeedY = GetSpeedY();
             double dSpeedZ = GetSpeedZ();
             // With X 1, Y 2 and Z 2 this gives 3.
-            double dSpeedXYZ = System.Math.Sqrt(dSpeedX * dSpeedX + dSpeedY * dSpeedY + dSpeedZ * dSpeedZ);
-            return dSpeedXYZ;
+            return System.Math.Sqrt(dSpeedX * dSpeedX + dSpeedY * dSpeedY + dSpeedZ * dSpeedZ);
         }
 
         /// <summary>
@@ -436,8 +433,7 @@ namespace Laser.SmoothLib.SpeedSmooth
             double dAccelerationY = GetAccelerationY();
             double dAccelerationZ = GetAccelerationZ();
             // Euclidean magnitude of the three axis accelerations.
-            double dAccelerationXYZ = System.Math.Sqrt(dAccelerationX * dAccelerationX + dAccelerationY * dAccelerationY + dAccelerationZ * dAccelerationZ);
-            return dAccelerationXYZ;
+            return System.Math.Sqrt(dAccelerationX * dAccelerationX + dAccelerationY * dAccelerationY + dAccelerationZ * dAccelerationZ);
         }
 
         /// <summary>
